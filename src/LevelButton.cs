@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class LevelButton : MonoBehaviour {
+
+	private int buttonState;
+
+
+}
