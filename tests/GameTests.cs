@@ -6,8 +6,6 @@ using System.Net.Http;
 using UnityEngine;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 public class GameTests {
 	public GameTests () {
 		PlayerPrefs.DeleteAll();
@@ -27,9 +25,10 @@ public class GameTests {
 
 	[Fact]
 	public void ClickPlaysItsOwnLevelAndLockedTakesNone () {
+		PlayerPrefs.SetInt("level1_2", 1);
 		Scenes.Load("LevelScene");
 		Assert.EndsWith("LevelScene", Scenes.Click(1));
-		Assert.Equal("click on 1: sound True, level 0, PlayScene", Scenes.Click(0));
+		Assert.Equal("click on 3: sound True, level 2, PlayScene", Scenes.Click(2));
 	}
 
 	[Fact]
@@ -51,8 +50,7 @@ public class GameTests {
 	[Fact]
 	public void UpdateCheckDownloadsChangedLevelsOnly () {
 		var server = Process.Start(new ProcessStartInfo("python3", "../../../../stubs/level_server.py 0") { RedirectStandardOutput = true });
-		string port = server.StandardOutput.ReadLine().Split(' ')[^1];
-		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
+		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + server.StandardOutput.ReadLine().Split(' ')[^1]);
 		var first = Scenes.CheckLevels(3);
 		PlayerPrefs.SetString(Constant.LEVEL_VERSION + "1_1", "old");
 		var second = Scenes.CheckLevels(1);
