@@ -6,7 +6,6 @@ using UnityEngine;
 /// </summary>
 public class UIScaleAnimation : MonoBehaviour {
 
-	public float duration = 0.3f;
 	private float scale = 1, target = 1;
 
 	public void open () {
@@ -18,7 +17,7 @@ public class UIScaleAnimation : MonoBehaviour {
 	}
 
 	void Update () {
-		float step = Time.deltaTime / duration;
+		float step = Time.deltaTime / 0.3f;
 		scale = Math.Clamp (target, scale - step, scale + step);
 		transform.localScale = new Vector3 (scale, scale, scale);
 	}

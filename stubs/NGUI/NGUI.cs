@@ -58,7 +58,6 @@ public static class NGUITools
 
 public class TweenPosition : MonoBehaviour
 {
-	public float duration = 1;
 	public List<EventDelegate> onFinished = new();
 	float factor;
 
@@ -66,7 +65,7 @@ public class TweenPosition : MonoBehaviour
 
 	void Update ()
 	{
-		if ((factor += Time.deltaTime / duration) < 1) return;
+		if ((factor += Time.deltaTime) < 1) return;
 		enabled = false;
 		EventDelegate.Execute(onFinished);
 	}
