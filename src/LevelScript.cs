@@ -82,6 +82,7 @@ public class LevelScript : MonoBehaviour {
 			progress = "downloaded " + (request.progress * 100).ToString() + "%...";
 			yield return null;
 		}
+		if (request.error != null) yield break;
 		string fullPath = Application.persistentDataPath + "/" + item.fileName;
 		File.WriteAllBytes(fullPath, request.bytes);
 		progress = "downloaded, unzipping...  " + Application.persistentDataPath + "/" + item.fileName;

@@ -50,19 +50,19 @@ public class GameTests {
 	[Fact]
 	public void UpdateCheckDownloadsChangedLevelsOnly () {
 		var server = Process.Start(new ProcessStartInfo("python3", "../../../../stubs/level_server.py 0") { RedirectStandardOutput = true });
-		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + server.StandardOutput.ReadLine().Split(' ')[^1]);
+		var proxy = HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + server.StandardOutput.ReadLine().Split(' ')[^1]);
 		var first = Scenes.CheckLevels(3);
 		PlayerPrefs.SetString(Constant.LEVEL_VERSION + "1_1", "old");
+		Application.LoadLevel("LevelScene");
+		Host.Run(0);
+		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:1");
+		Host.Run(2);
+		Assert.Empty(Scenes.CheckLevels(0));
+		HttpClient.DefaultProxy = proxy;
 		var second = Scenes.CheckLevels(1);
 		server.Kill();
 		Assert.Equal(Directory.GetFiles("../../../../stubs/levels/1").Order().Select(File.ReadAllText), first.Select(File.ReadAllText));
 		Assert.Equal(new[] { "lv1_2.txt" }, second.Select(Path.GetFileName));
-	}
-
-	[Fact]
-	public void UpdateCheckWithoutServerDownloadsNothing () {
-		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:1");
-		Assert.Empty(Scenes.CheckLevels(0));
 	}
 
 	[Fact]

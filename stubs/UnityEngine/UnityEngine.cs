@@ -184,6 +184,7 @@ public class WWW (string url)
 	public float progress => isDone ? 1 : 0;
 	public byte[] bytes => task.IsCompletedSuccessfully ? task.Result : [];
 	public string text => System.Text.Encoding.UTF8.GetString(bytes);
+	public string error => isDone && !task.IsCompletedSuccessfully ? "download failed" : null;
 }
 
 /// <summary>The stand-in's player: runs frames, delivers clicks, builds scenes.</summary>
