@@ -55,6 +55,7 @@ public class GameTests {
 		PlayerPrefs.SetString(Constant.LEVEL_VERSION + "1_1", "old");
 		Application.LoadLevel("LevelScene");
 		Host.Run(0);
+		// downloads fail
 		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:1");
 		Host.Run(2);
 		Assert.Empty(Scenes.CheckLevels(0));
