@@ -51,7 +51,7 @@ public class LevelScript : MonoBehaviour {
 		WWW request = new WWW("http://www.game-levels.example/services?method=getSaveFishMap&section=" + LevelScript.sectionID);
 		Debug.Log ("request url " + request.url);
 		while (!request.isDone) {
-			progress = "downloaded " + (request.progress * 100).ToString () + "%...";
+			progress = "downloaded " + (request.progress * 100) + "%...";
 			yield return null;
 		}
 		JSONObject json = new JSONObject (request.text);
@@ -79,7 +79,7 @@ public class LevelScript : MonoBehaviour {
 		WWW request = new WWW(item.link);
 		while (!request.isDone)
 		{
-			progress = "downloaded " + (request.progress * 100).ToString() + "%...";
+			progress = "downloaded " + (request.progress * 100) + "%...";
 			yield return null;
 		}
 		if (request.error != null) yield break;
@@ -124,7 +124,7 @@ public class LevelScript : MonoBehaviour {
 			}
 
 			levelGrid.AddChild(levelItem.transform);
-			levelItem.transform.localScale = new Vector3(1,1,1);
+			levelItem.transform.localScale = Vector3.one;
 
 			levelGrid.Reposition();
 		}
